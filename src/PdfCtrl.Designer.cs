@@ -45,6 +45,7 @@ namespace PdfControlLibrary
             this.Controls.Add(this.axAcroPDF1);
             this.Name = "PdfCtrl";
             this.Size = new System.Drawing.Size(300, 300);
+            this.Resize += new System.EventHandler(this.PdfCtrl_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.axAcroPDF1)).EndInit();
             this.ResumeLayout(false);
 

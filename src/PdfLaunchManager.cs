@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Core.Lib.Interface;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace PdfControlLibrary
 {
