@@ -245,7 +245,7 @@ namespace PdfControlLibrary
                         detectedVersionName = subKeyName;
                     }
                 }
-                else if(subKeyName.Equals("DC"))
+                else if(subKeyName.Equals("DC", StringComparison.OrdinalIgnoreCase))
                 {
                     maxReaderVersion = int.MaxValue;
                     detectedVersionName = subKeyName;
