@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
 using AxAcroPDFLib;
-using PdfControlLibrary;
 using Xunit;
 
 namespace PdfControlLibrary.Tests
