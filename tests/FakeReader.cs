@@ -17,7 +17,8 @@ namespace PdfControlLibrary.Tests
 
         public FakeReader()
         {
-            Folder = NewFolder();
+            Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Folder);
             foreach (string name in new[] { "AcroRd32.exe", "SetAcrobatPage.exe" })
             {
                 string script = Path.Combine(Folder, name);
@@ -43,11 +44,12 @@ namespace PdfControlLibrary.Tests
         }
 
         /// <summary>
-        /// A new empty folder; with AcroRd32.exe in it, it counts as a Reader folder.
+        /// A new empty folder, removed with this one; with AcroRd32.exe in it, it counts as a Reader
+        /// folder.
         /// </summary>
-        public static string NewFolder(bool withReader = false)
+        public string NewFolder(bool withReader = false)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string folder = Path.Combine(Folder, Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             if (withReader)
             {

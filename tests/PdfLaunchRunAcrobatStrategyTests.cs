@@ -41,9 +41,9 @@ namespace PdfControlLibrary.Tests
             }
         }
 
-        private static string Installer(RegistryKey hive, string version, bool withReader = true)
+        private string Installer(RegistryKey hive, string version, bool withReader = true)
         {
-            string folder = FakeReader.NewFolder(withReader);
+            string folder = reader.NewFolder(withReader);
             SetPath(hive, version, "Installer", "Path", folder);
             return folder;
         }
@@ -87,7 +87,7 @@ namespace PdfControlLibrary.Tests
         public void ReadsInstallerPathThenInstallPathDefaultValue()
         {
             string installer = Installer(Registry.LocalMachine, "11.0");
-            string installPath = FakeReader.NewFolder(withReader: true);
+            string installPath = reader.NewFolder(withReader: true);
             SetPath(Registry.LocalMachine, "11.0", "InstallPath", "", installPath);
             Assert.Equal(installer, FolderFound());
 
@@ -121,7 +121,7 @@ namespace PdfControlLibrary.Tests
         [Fact]
         public void WithoutReaderEveryOperationFails()
         {
-            var strategy = new PdfLaunchRunAcrobatStrategy(new RecordingLogger(), FakeReader.NewFolder());
+            var strategy = new PdfLaunchRunAcrobatStrategy(new RecordingLogger(), reader.NewFolder());
 
             Assert.False(strategy.OpenFileInAcrobatReader(File));
             Assert.False(strategy.OpenFileInAcrobatReaderAtPage(File, 1));
