@@ -125,6 +125,7 @@ namespace PdfControlLibrary.Tests
                 };
                 timer.Start();
 
+                // ShellExecute fails too: the file cannot be opened.
                 manager.OpenFileInAcrobatReaderAtPage("/missing/a.pdf", 1);
                 manager.LoadFile("/missing/a.pdf", "Intro");
             }

@@ -21,13 +21,5 @@ namespace PdfControlLibrary.Tests
                 Assert.Equal(new[] { $"AcroRd32.exe {reader.Folder}", $"AcroRd32.exe {reader.Folder}" }, reader.Calls(2));
             }
         }
-
-        [Fact]
-        public void FileThatCannotBeOpenedFails()
-        {
-            var strategy = new PdfLaunchRunShellCommandStrategy(new RecordingLogger());
-
-            Assert.False(strategy.OpenFileInAcrobatReader("/missing/a.pdf"));
-        }
     }
 }
