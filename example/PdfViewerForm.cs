@@ -17,7 +17,6 @@ namespace PdfExample
         {
             pdfCtrl = new PdfCtrl(logger) { Dock = DockStyle.Fill };
             Controls.Add(pdfCtrl);
-            Text = "PDF";
         }
 
         public bool IsClosed { get; set; }
