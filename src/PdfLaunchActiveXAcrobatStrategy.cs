@@ -59,7 +59,14 @@ namespace PdfControlLibrary
                 return false;
             }
 
-            return pdfViewer.LoadFile(fileName);
+            try
+            {
+                return pdfViewer.LoadFile(fileName);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
 
@@ -70,7 +77,14 @@ namespace PdfControlLibrary
                 return false;
             }
 
-            return pdfViewer.LoadFile(fileName, destination);
+            try
+            {
+                return pdfViewer.LoadFile(fileName, destination);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
 

@@ -163,25 +163,29 @@ namespace PdfControlLibrary
 
         private static string GetPathFromInstallerKey(RegistryKey adobeKey, string versionStr)
         {
-            var subKey = adobeKey.OpenSubKey($@"{versionStr}\Installer");
-            if(subKey == null)
+            using (var subKey = adobeKey.OpenSubKey($@"{versionStr}\Installer"))
             {
-                return String.Empty;
-            }
+                if(subKey == null)
+                {
+                    return String.Empty;
+                }
 
-            // Null if the value is missing or not a string; evaluateReaderPath rejects it.
-            return subKey.GetValue("Path") as string;
+                // Null if the value is missing or not a string; evaluateReaderPath rejects it.
+                return subKey.GetValue("Path") as string;
+            }
         }
 
         private static string GetPathFromInstallPathKey(RegistryKey adobeKey, string versionStr)
         {
-            var subKey = adobeKey.OpenSubKey($@"{versionStr}\InstallPath");
-            if(subKey == null)
+            using (var subKey = adobeKey.OpenSubKey($@"{versionStr}\InstallPath"))
             {
-                return String.Empty;
-            }
+                if(subKey == null)
+                {
+                    return String.Empty;
+                }
 
-            return subKey.GetValue("") as string;
+                return subKey.GetValue("") as string;
+            }
         }
 
         /// <summary>
@@ -202,11 +206,13 @@ namespace PdfControlLibrary
         {
             RegistryKey adobeKey = GetAcrobatReaderInstalationPathFromHKLM();
             string path = GetPathFromRegistryKey(adobeKey);
+            adobeKey?.Close();
 
             if(!evaluateReaderPath(path))
             {
                 adobeKey = GetAcrobatReaderInstalationPathFromHKCU();
                 path = GetPathFromRegistryKey(adobeKey);
+                adobeKey?.Close();
             }
 
             return path;

@@ -109,6 +109,22 @@ namespace PdfControlLibrary.Tests
         }
 
         [Fact]
+        public void ViewerThatThrowsWhileLoadingDowngrades()
+        {
+            using (var reader = new FakeReader())
+            {
+                ManagerWithViewer(reader.Folder).OpenFileInAcrobatReader(RecordingViewer.MissingFile);
+                ManagerWithViewer(reader.Folder).LoadFile(RecordingViewer.MissingFile, "Intro");
+
+                var calls = reader.Calls(2);
+                Assert.Contains($"AcroRd32.exe {reader.Folder} [{RecordingViewer.MissingFile}]", calls);
+                Assert.Contains($"AcroRd32.exe {reader.Folder} [/A] [namedest=Intro] [{RecordingViewer.MissingFile}]", calls);
+                string downgrade = "Warn: Downgrading PDF launch strategy from ActiveX to RunAcrobat";
+                Assert.Equal(new[] { downgrade, downgrade }, logger.Lines);
+            }
+        }
+
+        [Fact]
         public void WhenEveryStrategyFailsLogsAndShowsTheInstallMessageOnce()
         {
             var manager = new PdfLaunchManager(logger, new UnityContainer(), null);
