@@ -19,7 +19,7 @@ namespace PdfControlLibrary
 
         private const string AcrobatExeName       = "AcroRd32.exe";
         private const string AcrobatWindowId      = "AcrobatSDIWindow";
-        private string       acrobadReaderInstalationPath = null;
+        private string       acrobatReaderInstallationPath = null;
         private int          detectedVersion = -1;
 
         public PdfLaunchRunAcrobatStrategy(ICustomLogger logger, string adobeReaderFixedInstallPathSetting)
@@ -35,7 +35,7 @@ namespace PdfControlLibrary
             get
             {
                 // The path is empty whenever no candidate folder contained AcroRd32.exe.
-                return !String.IsNullOrWhiteSpace(acrobadReaderInstalationPath);
+                return !String.IsNullOrWhiteSpace(acrobatReaderInstallationPath);
             }
         }
 
@@ -112,7 +112,7 @@ namespace PdfControlLibrary
                 //
                 var processStart = new ProcessStartInfo
                 {                 
-                    WorkingDirectory = acrobadReaderInstalationPath,
+                    WorkingDirectory = acrobatReaderInstallationPath,
                     FileName = AcrobatExeName,
                     Arguments =  "\"" + StripQuotes(fileName) + "\""
                 // UseShellExecute intentionally not set
@@ -202,15 +202,15 @@ namespace PdfControlLibrary
         /// HKCU is read only when HKLM gives no valid folder. Its result is returned unchecked;
         /// initializeReaderPath validates it.
         /// </summary>
-        private string GetAcrobatReaderInstalationPath()
+        private string GetAcrobatReaderInstallationPath()
         {
-            RegistryKey adobeKey = GetAcrobatReaderInstalationPathFromHKLM();
+            RegistryKey adobeKey = GetAcrobatReaderKeyFromHKLM();
             string path = GetPathFromRegistryKey(adobeKey);
             adobeKey?.Close();
 
             if(!evaluateReaderPath(path))
             {
-                adobeKey = GetAcrobatReaderInstalationPathFromHKCU();
+                adobeKey = GetAcrobatReaderKeyFromHKCU();
                 path = GetPathFromRegistryKey(adobeKey);
                 adobeKey?.Close();
             }
@@ -218,12 +218,12 @@ namespace PdfControlLibrary
             return path;
         }
 
-        private RegistryKey GetAcrobatReaderInstalationPathFromHKCU()
+        private RegistryKey GetAcrobatReaderKeyFromHKCU()
         {
             return Registry.CurrentUser.OpenSubKey(@"Software\Adobe\Acrobat Reader", false);
         }
 
-        private RegistryKey GetAcrobatReaderInstalationPathFromHKLM()
+        private RegistryKey GetAcrobatReaderKeyFromHKLM()
         {
             return Registry.LocalMachine.OpenSubKey(@"Software\Adobe\Acrobat Reader", false);
         }
@@ -289,20 +289,20 @@ namespace PdfControlLibrary
 
         private void initializeReaderPath(string adobeReaderFixedInstallPathSetting)
         {
-            acrobadReaderInstalationPath = GetAcrobatReaderInstalationPath();
+            acrobatReaderInstallationPath = GetAcrobatReaderInstallationPath();
 
             // The fixed setting is used only when the registry gives no valid folder.
-            if (!evaluateReaderPath(acrobadReaderInstalationPath))
+            if (!evaluateReaderPath(acrobatReaderInstallationPath))
             {
-                acrobadReaderInstalationPath = adobeReaderFixedInstallPathSetting;
+                acrobatReaderInstallationPath = adobeReaderFixedInstallPathSetting;
             }
 
-            // acrobad reader not installed at all
-            if (!evaluateReaderPath(acrobadReaderInstalationPath))
+            // Acrobat Reader not installed at all
+            if (!evaluateReaderPath(acrobatReaderInstallationPath))
             {
                 // An empty path makes every operation return false, so the manager moves on to
                 // ShellExecute.
-                acrobadReaderInstalationPath = string.Empty;
+                acrobatReaderInstallationPath = string.Empty;
             }
         }
 
@@ -312,7 +312,7 @@ namespace PdfControlLibrary
             //
             var processStart = new ProcessStartInfo 
             {
-                WorkingDirectory=acrobadReaderInstalationPath,  
+                WorkingDirectory=acrobatReaderInstallationPath,  
                 FileName = AcrobatExeName,
                 Arguments = parameters
              };  
