@@ -119,7 +119,6 @@ namespace PdfControlLibrary
                 pdfViewer.Dispose();
                 pdfViewer = null;
             }
-            pdfViewer = null;
         }
 
         private bool RefreshViewer()

@@ -267,10 +267,8 @@ namespace PdfControlLibrary
                 return string.Empty;
             }
 
-            var installFolder = string.Empty;
-
             // check path set by Installer
-            installFolder = GetPathFromInstallerKey(adobeKey, detectedVersionName);
+            var installFolder = GetPathFromInstallerKey(adobeKey, detectedVersionName);
 
             if(evaluateReaderPath(installFolder))
             {
