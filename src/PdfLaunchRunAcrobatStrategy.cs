@@ -317,6 +317,7 @@ namespace PdfControlLibrary
 
              Process.Start(processStart);  
         }
+
+        #endregion detecting Adobe Readers Location
     }
 }
-#endregion detectinfg Adobe Readers Location
